@@ -1,0 +1,261 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Diagnostics;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class DLCButton1 : MonoBehaviour
+{
+    public bool isDropBox;
+    public Sprite availableImage, downloadImage;
+    public bool downloaded;
+    public string dlcUrl;
+    public string nextSceneName;
+
+    public GameObject loading;
+    public GameObject internetPanel;
+    public Slider progressSlider;
+
+    private List<string> sceneNames = new List<string>();
+    private static AssetBundle assetBundle = new AssetBundle();
+    private Button button;
+    private Image buttonImage;
+    private string dlcPath;
+    private string filePath;
+    public Text LoadingText, Percentage;
+    private int percenTage;
+    private double downloadingSpeedValue;
+    private double DownloadedValue;
+    private float progressSliderValue;
+    private bool checkIsFileDownloaded, checkIsDownloading, firstTime;
+    public Sprite roundDownloadImg, roundPlayImg;
+    AssetBundleCreateRequest assetbundleLoading1;
+
+    private void Start()
+    {
+        progressSliderValue = 0f;
+        downloadingSpeedValue = 0;
+        DownloadedValue = 0;
+        firstTime = false;
+        if (assetBundle != null)
+        {
+            assetBundle.Unload(true);
+        }
+
+        if (assetBundle != null)
+        {
+            assetBundle.Unload(true);
+        }
+        setFilePath();
+        SetDownloadIamge();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (checkIsDownloading)
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                if (!internetPanel.activeSelf)
+                {
+                    internetPanel.SetActive(true);
+                }
+            }
+            if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
+            {
+                if (internetPanel.activeSelf)
+                {
+                    internetPanel.SetActive(false);
+                }
+                progressSlider.value = progressSliderValue;
+                Percentage.text = percenTage.ToString() + "%";
+            }
+        }
+        else
+        {
+            if (assetbundleLoading1 != null && assetbundleLoading1.progress < 1)
+            {
+                LoadingText.text = "Loading...";
+                progressSlider.value = assetbundleLoading1.progress;
+                Percentage.text = Convert.ToInt32(assetbundleLoading1.progress * 100) + "%";
+            }
+        }
+        if (checkIsFileDownloaded)
+        {
+            LoadingText.text = "Getting Game Ready...";
+            PlayerPrefs.SetInt("PoliceCruiserDownload", 1);
+            var request = AssetBundle.LoadFromFileAsync(filePath);
+            assetbundleLoading1 = request;
+            assetBundle = request.assetBundle;
+            sceneNames.AddRange(assetBundle.GetAllScenePaths());
+            StopDownload();
+            firstTime = true;
+        }
+    }
+
+    /// <summary>
+    /// Set file path for downloaded file
+    /// </summary>
+    private void setFilePath()
+    {
+        dlcPath = ((Application.platform == RuntimePlatform.Android) ? Application.persistentDataPath : Application.dataPath) + "/DLC/";
+        if (!Directory.Exists(dlcPath))
+        {
+            Directory.CreateDirectory(dlcPath);
+        }
+
+        string filename = Path.GetFileNameWithoutExtension(dlcUrl);
+        filePath = dlcPath + Path.GetFileName(filename);
+    }
+
+    /// <summary>
+    /// Start loading dlc async
+    /// </summary>
+    public void LoadDLCAsset()
+    {
+		
+        loading.SetActive(false);
+        StartCoroutine(LoadDLC());
+    }
+
+    /// <summary>
+    /// load dlc
+    /// </summary>
+    /// <returns></returns>
+    IEnumerator LoadDLC()
+    {
+        if (!firstTime)
+        {
+            LoadingText.text = "Loading...";
+            loading.SetActive(true);
+            dlcPath = ((Application.platform == RuntimePlatform.Android) ? Application.persistentDataPath : Application.dataPath) + "/DLC/";
+            if (!Directory.Exists(dlcPath))
+            {
+                Directory.CreateDirectory(dlcPath);
+            }
+            sceneNames.Clear();
+            if (assetBundle != null)
+            {
+                assetBundle.Unload(true);
+            }
+            string filename = string.Empty;
+            if (isDropBox)
+            {
+                string[] split = dlcUrl.Split(new string[] { "?" }, System.StringSplitOptions.None);
+                filename = Path.GetFileNameWithoutExtension(split[0]);
+            }
+            else
+            {
+                filename = Path.GetFileNameWithoutExtension(dlcUrl);
+            }
+            filePath = dlcPath + Path.GetFileName(filename);
+            downloaded = File.Exists(filePath);
+
+            AssetBundleCreateRequest assetSceneRequest = AssetBundle.LoadFromFileAsync(filePath);
+            assetbundleLoading1 = assetSceneRequest;
+            yield return assetSceneRequest;
+          
+            assetBundle = assetSceneRequest.assetBundle;
+            sceneNames.AddRange(assetBundle.GetAllScenePaths());
+        }
+        LoadingText.enabled = false;
+        LoadScene(nextSceneName);
+    }
+
+    /// <summary>
+    /// Set Dwonload image
+    /// </summary>
+    private void SetDownloadIamge()
+    {
+         buttonImage = GetComponent<Image>();
+         button = GetComponent<Button>();
+        button.interactable = true;
+        if (PlayerPrefs.GetInt("PoliceCruiserDownload") == 1)
+        {
+            transform.GetChild(0).GetComponent<Image>().sprite = roundPlayImg;
+            buttonImage.sprite = availableImage;
+           
+            button.AddEventListener(() => {
+                LoadDLCAsset();
+            });
+        }
+        else
+        {
+            transform.GetChild(0).GetComponent<Image>().sprite = roundDownloadImg;
+            buttonImage.sprite = downloadImage;
+            button.AddEventListener(() =>
+            {
+                Download();
+            } );
+           
+        }
+    }
+
+    public void LoadScene(string sceneName)
+    {
+        SceneManager.LoadScene(sceneName);
+    }
+
+    /// <summary>
+    /// start downloading
+    /// </summary>
+    public void Download()
+    {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            internetPanel.SetActive(true);
+            Invoke("DisableInternetPanel", 2f);
+            return;
+        }
+        download();
+    }
+
+    private void download()
+    {
+        loading.SetActive(true);
+        progressSlider.gameObject.SetActive(true);
+        checkIsDownloading = true;
+        
+        Stopwatch stopwatch = new Stopwatch();
+        stopwatch.Reset();
+        stopwatch.Start();
+
+        WebRequest req = WebRequest.Create(dlcUrl);
+        req.Method = "HEAD";
+        double fileSizeInMB;
+        using (WebResponse resp = req.GetResponse())
+        {
+            string ContentLength = resp.Headers.Get("Content-Length");
+            fileSizeInMB = System.Math.Round(Convert.ToDouble(ContentLength) / 1024.0 / 1024.0, 2);
+        }
+        using (var client = new WebClient())
+        {
+            client.DownloadProgressChanged += (sender, e) =>
+            {
+                progressSliderValue = (e.ProgressPercentage) / 100f;
+                percenTage = e.ProgressPercentage;
+                downloadingSpeedValue = System.Math.Round((e.BytesReceived / 1024f / stopwatch.Elapsed.TotalSeconds), 1);
+                DownloadedValue = System.Math.Round((e.BytesReceived / 1024f / 1024f), 1);
+            };
+            client.DownloadFileCompleted += (sender, e) =>
+            {
+                client.Dispose();
+                checkIsFileDownloaded = true;
+                checkIsDownloading = false;
+            };
+            client.DownloadFileAsync(new System.Uri(dlcUrl), filePath);
+        }
+    }
+
+    public void StopDownload()
+    {
+        loading.SetActive(false);
+        checkIsFileDownloaded = false;
+        SetDownloadIamge();
+    }
+}
