@@ -175,6 +175,7 @@ public class DLCButton1 : MonoBehaviour
          buttonImage = GetComponent<Image>();
          button = GetComponent<Button>();
         button.interactable = true;
+        button.onClick.RemoveAllListeners();
         if (PlayerPrefs.GetInt("PoliceCruiserDownload") == 1)
         {
             transform.GetChild(0).GetComponent<Image>().sprite = roundPlayImg;
@@ -250,6 +251,11 @@ public class DLCButton1 : MonoBehaviour
             };
             client.DownloadFileAsync(new System.Uri(dlcUrl), filePath);
         }
+    }
+
+    void DisableInternetPanel()
+    {
+        internetPanel.SetActive(false);
     }
 
     public void StopDownload()

@@ -178,7 +178,7 @@ public class PCT_GameManager : MonoBehaviour {
 		int check = PlayerPrefs.GetInt ("PCT_FirstTimeLevel1");
 		if (activateLevel == 0 && check == 0) {
 			PlayerPrefs.SetInt ("PCT_FirstTimeLevel1", 1);
-			PlayerPrefs.SetInt ("Donuts", PlayerPrefs.GetInt ("PCT_Donuts") + 3);
+			PlayerPrefs.SetInt ("PCT_Donuts", PlayerPrefs.GetInt ("PCT_Donuts") + 3);
 
 		}
 
@@ -317,7 +317,7 @@ public class PCT_GameManager : MonoBehaviour {
 				PlayerPrefs.SetInt ("PCT_UnlockedLevels", (PlayerPrefs.GetInt ("PCT_OpenSelectedLevel") + 1));
 			}
 
-			GameAnalytics.NewProgressionEvent (GAProgressionStatus.Start, "PPTG_Level " + instance.levelForGA + " Win");
+			GameAnalytics.NewProgressionEvent (GAProgressionStatus.Start, "PCT_Level " + instance.levelForGA + " Win");
 
 			if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
 				if (PlayerPrefs.GetInt ("RemoveAds") == 0) {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PCT_ObjVehicles : MonoBehaviour {
+
+	public GameObject[] objectivesVehicles;
+}

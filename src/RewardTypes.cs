@@ -1,0 +1,5 @@
+public enum RewardTypes
+{
+	Coins,
+	Other
+}
