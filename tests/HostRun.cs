@@ -21,6 +21,9 @@ public static class HostRun
 		return output;
 	}
 
+	/// <summary>The output of each `show` in a run, in order.</summary>
+	public static string[] Shows (string output) { return output.Split ("> show").Skip (1).ToArray (); }
+
 	/// <summary>The output of the last `show` in a run.</summary>
 	public static string LastShow (string output) { return output.Substring (output.LastIndexOf ("> show")); }
 }
