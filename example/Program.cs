@@ -111,7 +111,7 @@ public static class Program
 			var line = "  " + c.GetType ().Name + (c is Behaviour b ? (b.enabled ? " on" : " off") : "");
 			if (c is Camera cam) line += " fov " + cam.fieldOfView.ToString ("0.0", CultureInfo.InvariantCulture);
 			if (c is Rigidbody r) line += (r.isKinematic ? " kinematic" : "") + " speed " + r.velocity.magnitude.ToString ("0.0", CultureInfo.InvariantCulture);
-			if (c is AudioSource a && a.mute) line += " muted";
+			if (c is AudioSource a) line += (a.isPlaying ? " playing" : "") + (a.mute ? " muted" : "");
 			if (c is Text t) line += string.Format (CultureInfo.InvariantCulture, " color ({0}, {1}, {2}, {3})", t.color.r, t.color.g, t.color.b, t.color.a);
 			Console.WriteLine (line);
 		}
