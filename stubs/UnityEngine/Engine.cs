@@ -34,8 +34,14 @@ namespace UnityEngine
 		public static void Register (string name, Action build, bool inBundle = false) { scenes.Add ((name, build, inBundle)); }
 
 		public static void NextFrame (Action action) { nextFrame.Add (action); }
-		internal static void After (float seconds, Action action) { var due = now + seconds; routines.Add (new Coroutine { routine = Wait (() => now >= due, action) }); }
-		static IEnumerator Wait (Func<bool> until, Action action) { while (!until ()) yield return null; action (); }
+		internal static void After (float seconds, Action action)
+		{
+			var c = new Coroutine { routine = Later (seconds, action) };
+			routines.Add (c);
+			c.Step ();
+		}
+
+		static IEnumerator Later (float seconds, Action action) { yield return new WaitForSeconds (seconds); action (); }
 
 		internal static void Awaken (MonoBehaviour b)
 		{
@@ -128,7 +134,6 @@ namespace UnityEngine
 			if (owner != null && (!owner || !owner.gameObject.activeInHierarchy)) { Engine.routines.Remove (this); return false; }
 			if (wait is WaitForSeconds) return Engine.now >= due;
 			if (wait is AsyncOperation op) return op.isDone;
-			if (wait is Coroutine c) return !Engine.routines.Contains (c);
 			return true;
 		}
 
