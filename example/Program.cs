@@ -57,8 +57,11 @@ public static class Program
 			case "show": if (words.Length > 1) ShowObject (Active (words[1])); else Show (); break;
 			default: throw new ArgumentException ("unknown command " + words[0]);
 			}
-		} catch (Exception e) when (e is ArgumentException || e is FormatException || e is System.Reflection.TargetInvocationException) {
-			Console.WriteLine ("? " + (e.InnerException ?? e).Message);
+		} catch (Exception e) when (e.GetType () == typeof (ArgumentException) || e is FormatException) {
+			Console.WriteLine ("? " + e.Message);
+		} catch (Exception e) {
+			// As in Unity, an exception of the game's code is logged and the game goes on.
+			Debug.LogError ((e is System.Reflection.TargetInvocationException ? e.InnerException : e).ToString ());
 		}
 		Engine.Settle ();
 	}

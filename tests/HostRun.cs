@@ -5,7 +5,7 @@ public static class HostRun
 {
 	public static string NewDataFolder () { return Directory.CreateTempSubdirectory ("game").FullName; }
 
-	public static string Play (string commands, string dataFolder = null, string dlcUrl = null)
+	public static string Play (string commands, string dataFolder = null, string dlcUrl = null, bool errorsExpected = false)
 	{
 		var start = new ProcessStartInfo ("dotnet", Path.Combine (AppContext.BaseDirectory, "Host.dll")) {
 			RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory
@@ -17,7 +17,7 @@ public static class HostRun
 		host.StandardInput.Close ();
 		var output = host.StandardOutput.ReadToEnd ();
 		host.WaitForExit ();
-		Assert.DoesNotContain ("Exception", output);
+		if (!errorsExpected) Assert.DoesNotContain ("Exception", output);
 		return output;
 	}
 

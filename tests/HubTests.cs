@@ -57,6 +57,14 @@ public class HubTests
 	}
 
 	[Fact]
+	public void AFailedDownloadIsLoggedAndTheGameGoesOn ()
+	{
+		var output = HostRun.Play ("click DLCButton; click PPTG_Button; show", null, "http://127.0.0.1:9/dlc.bundle", true);
+		Assert.Contains ("Error: System.Net.WebException", output);
+		Assert.Contains ("Scene PPTG_MainMenu", HostRun.LastShow (output));
+	}
+
+	[Fact]
 	public void PlayOpensTheBundleSceneOnlyAfterTheDownload ()
 	{
 		var (listener, url) = Serve ();
