@@ -337,7 +337,7 @@ public class PCT_GameManager : MonoBehaviour {
 
 	void UpdateVehicle(){
 		VehicleCount++;
-		activeVehicle.GetComponentInChildren<PCT_ArrowLookAt> ().gameObject.SetActive (false);
+		activeVehicle.GetComponentInChildren<PCT_ArrowLookAt> (true).gameObject.SetActive (false);
 
 		if (VehicleOnce) {
 			VehicleOnce = false;

@@ -66,6 +66,12 @@ public class PctTests
 		Assert.Contains ("PCT_Donuts = 15", output);
 		Assert.Contains ("PCT_UnlockedLevels = 1", output);
 		Assert.Contains ("LevelCleared", LastShow (output));
+		output = Play (Open (9) + "click OkButton; enter Spot1 Police_Car; wait 3; show; show RCCCamera; enter Spot2 Land_Cruiser(1); wait 3; enter Spot3 Patrol_Van; wait 3; show; prefs", Downloaded ());
+		Assert.Contains ("Land_Cruiser(1)\n      Arrow", Shows (output)[0]);
+		Assert.Contains ("RCCCamera at (-8.0, 2.4, -698.0)", output);
+		Assert.Contains ("LevelCleared", LastShow (output));
+		Assert.Contains ("PCT_Donuts = 3", output);
+		Assert.Contains ("PCT_Level 10 Win", output);
 	}
 
 	[Fact]

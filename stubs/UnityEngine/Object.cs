@@ -65,7 +65,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T> () where T : class { return components.OfType<T> ().FirstOrDefault (); }
-		public T GetComponentInChildren<T> () where T : class { return GetComponentsInChildren<T> ().FirstOrDefault (); }
+		public T GetComponentInChildren<T> (bool includeInactive = false) where T : class { return GetComponentsInChildren<T> (includeInactive).FirstOrDefault (); }
 		public T[] GetComponents<T> () where T : class { return components.OfType<T> ().ToArray (); }
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) where T : class
