@@ -115,7 +115,10 @@ public static class Program
 			if (c is Camera cam) line += " fov " + cam.fieldOfView.ToString ("0.0", CultureInfo.InvariantCulture);
 			if (c is Rigidbody r) line += (r.isKinematic ? " kinematic" : "") + " speed " + r.velocity.magnitude.ToString ("0.0", CultureInfo.InvariantCulture);
 			if (c is AudioSource a) line += (a.isPlaying ? " playing" : "") + (a.mute ? " muted" : "");
-			if (c is Text t) line += string.Format (CultureInfo.InvariantCulture, " color ({0}, {1}, {2}, {3})", t.color.r, t.color.g, t.color.b, t.color.a);
+			if (c is Text || c is Image) {
+				var color = c is Text t ? t.color : ((Image)c).color;
+				line += string.Format (CultureInfo.InvariantCulture, " color ({0}, {1}, {2}, {3})", color.r, color.g, color.b, color.a);
+			}
 			Console.WriteLine (line);
 		}
 	}

@@ -27,7 +27,7 @@ public class Fader : MonoBehaviour {
 	}
 
 	void Fade (float alpha, float seconds) {
-		StopCoroutine (fading);
+		if (fading != null) StopCoroutine (fading);
 		fading = StartCoroutine (FadeTo (alpha, seconds));
 	}
 

@@ -36,7 +36,8 @@ public class FenrizaTests
 	[Fact]
 	public void LevelStartsWithTimerInstructionIntroThenTheVehicleCamera ()
 	{
-		var output = Play (Level (2) + "show; show CamAnim; wait 6.6; show");
+		var output = Play (Level (2) + "show; show CamAnim; wait 5.5; show Fader; wait 1.1; show");
+		Assert.Contains ("Image on color (0, 0, 0, 1)", output);
 		Assert.Contains ("TimerText \"01:29\"", output);
 		Assert.Contains ("InstructionText \"Drive the car to the parking marker and stop there.\"", output);
 		Assert.Contains ("CamAnim", output.Substring (0, output.LastIndexOf ("> show")));

@@ -136,7 +136,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine (Coroutine routine) { if (routine != null) Engine.routines.Remove (routine); }
+		public void StopCoroutine (Coroutine routine)
+		{
+			if (routine == null) throw new NullReferenceException ("routine is null");
+			Engine.routines.Remove (routine);
+		}
 		public void Invoke (string method, float time) { InvokeRepeating (method, time, 0); }
 		public void InvokeRepeating (string method, float time, float repeatRate)
 		{
