@@ -164,15 +164,15 @@ public static class PptgScenes
 		vehicle.transform.position = At (10 * index, 0, 0);
 		vehicle.AddComponent<Collider> ();
 		var body = vehicle.AddComponent<Rigidbody> ();
-		var sounds = Go ("Sounds", vehicle);
 		if (kind == 'c') {
 			vehicle.AddComponent<RCC_CarControllerV3> ().enabled = false;
-			Audio (sounds).enabled = false;
+			Audio (vehicle).enabled = false;
 		} else if (kind == 'b') {
 			var bike = vehicle.AddComponent<BikeControl> ().bikeSounds;
-			bike.nitro = Audio (sounds); bike.lowCrash = Audio (sounds); bike.LowEngine = Audio (sounds);
-			bike.IdleEngine = Audio (sounds); bike.HighEngine = Audio (sounds); bike.switchGear = Audio (sounds);
+			bike.nitro = Audio (vehicle); bike.lowCrash = Audio (vehicle); bike.LowEngine = Audio (vehicle);
+			bike.IdleEngine = Audio (vehicle); bike.HighEngine = Audio (vehicle); bike.switchGear = Audio (vehicle);
 		} else {
+			Go ("Fuselage", vehicle);
 			body.isKinematic = true;
 			vehicle.AddComponent<AeroplaneController> ().enabled = false;
 			vehicle.AddComponent<AeroplaneUserControl4Axis> ().enabled = false;

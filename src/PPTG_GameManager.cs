@@ -36,6 +36,18 @@ public class PPTG_GameManager : MonoBehaviour {
 	}
 
 	void ActivateVehicle (int vehicleNum) {
+		// The earlier vehicle falls silent and takes no more input, as a parked PCT vehicle does.
+		if (activePlayer) {
+			StopResumeVehicleSounds (activePlayer, true);
+			if (activePlayer.GetComponent<RCC_CarControllerV3> () != null) {
+				activePlayer.GetComponent<RCC_CarControllerV3> ().canControl = false;
+				activePlayer.GetComponent<RCC_CarControllerV3> ().enabled = false;
+			} else if (activePlayer.GetComponent<BikeControl> () != null) {
+				activePlayer.GetComponent<BikeControl> ().activeControl = false;
+			} else if (activePlayer.GetComponent<UnityStandardAssets.Vehicles.Aeroplane.AeroplaneUserControl4Axis> () != null) {
+				activePlayer.GetComponent<UnityStandardAssets.Vehicles.Aeroplane.AeroplaneUserControl4Axis> ().enabled = false;
+			}
+		}
 		activePlayer = levelStats_Ref.LevelVehicles [vehicleNum];
 		activePlayer.SetActive (true);
 		if (activePlayer.GetComponent<RCC_CarControllerV3> () != null) {

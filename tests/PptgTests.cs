@@ -132,9 +132,11 @@ public class PptgTests
 	[Fact]
 	public void PauseFreezesAndMutesAndTheScreensNavigate ()
 	{
-		var output = Play (StartLevel4 + "wait 1; click PauseButton; show; show Sounds; wait 2; show; click ResumeButton; show Sounds; wait 2; show");
+		var output = Play (StartLevel4 + "wait 1; enter Objective1 Car; click PauseButton; show; show Bike; wait 2; show; click ResumeButton; show Car; show Bike; wait 2; show");
 		Assert.Contains ("TimerText \"01:28\"", output.Substring (output.IndexOf ("PauseScreen")));
-		Assert.Contains ("AudioSource on muted", output);
+		Assert.DoesNotContain ("AudioSource on\n", Shows (output)[1]);
+		Assert.Contains ("RCC_CarControllerV3 off\n  AudioSource on muted", Shows (output)[3]);
+		Assert.DoesNotContain ("muted", Shows (output)[4]);
 		Assert.Contains ("TimerText \"01:26\"", LastShow (output));
 		Assert.Contains ("Scene MainGameSelection", Play (StartLevel4 + "click PauseButton; click HomeButton; wait 0.2; show"));
 		Assert.Contains ("Level4", LastShow (Play (StartLevel4 + "click PauseButton; click RestartButton; wait 0.2; show")));
