@@ -154,6 +154,7 @@ public class PPTG_LevelSelection : MonoBehaviour {
 			ConsoliAds.Instance.ShowRewardedVideo (5);
 			// The handler removes itself after paying, so one completed video adds 500 points
 			// once.
+			ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBackForCash;
 			ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCallBackForCash;
 		}
 	}
@@ -162,6 +163,10 @@ public class PPTG_LevelSelection : MonoBehaviour {
 		Time.timeScale = 1f;
 		PlayerPrefs.SetInt ("PPTG_Reward", PlayerPrefs.GetInt("PPTG_Reward")+500);
 		ShowCash ();
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBackForCash;
+	}
+
+	void OnDestroy(){
 		ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBackForCash;
 	}
 

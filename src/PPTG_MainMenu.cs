@@ -71,6 +71,7 @@ public class PPTG_MainMenu : MonoBehaviour {
 			ConsoliAds.Instance.ShowRewardedVideo (5);
 			// Subscribed after requesting the video. The handler unsubscribes itself, so each
 			// completed video adds 500 points once.
+			ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBackForCash;
 			ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCallBackForCash;
 		}
 	}
@@ -79,6 +80,10 @@ public class PPTG_MainMenu : MonoBehaviour {
 		Time.timeScale = 1f;
 		PlayerPrefs.SetInt ("PPTG_Reward", PlayerPrefs.GetInt("PPTG_Reward")+500);
 		ShowCash ();
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBackForCash;
+	}
+
+	void OnDestroy(){
 		ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBackForCash;
 	}
 

@@ -41,6 +41,8 @@ public class PptgTests
 		Assert.Contains ("CashText \"500\"", output);
 		Assert.Contains ("CashText \"Pts : 1000\"", output);
 		Assert.Contains ("PPTG_Reward = 1000", output);
+		output = Play ("platform Android; offline; load PPTG_MainMenu; click FreePointsButton; online; click FreePointsButton; wait 0.1; offline; click FreePointsButton; load PPTG_LevelSelection; online; click FreePointsButton; wait 0.1; prefs");
+		Assert.Contains ("PPTG_Reward = 1000", output);
 		Assert.DoesNotContain ("rewarded video", Play ("load PPTG_MainMenu; click FreePointsButton; wait 0.1"));
 	}
 

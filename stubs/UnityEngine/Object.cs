@@ -90,7 +90,10 @@ namespace UnityEngine
 			Engine.roots.Remove (this);
 			foreach (var g in new[] { this }.Concat (GetComponentsInChildren<Transform> (true).Select (t => t.gameObject))) {
 				g.destroyed = true;
-				foreach (var c in g.components) c.destroyed = true;
+				foreach (var c in g.components) {
+					c.destroyed = true;
+					if (c is MonoBehaviour b && b.awoken) b.Send ("OnDestroy");
+				}
 			}
 		}
 	}
