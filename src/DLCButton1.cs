@@ -88,11 +88,14 @@ public class DLCButton1 : MonoBehaviour
         if (checkIsFileDownloaded)
         {
             LoadingText.text = "Getting Game Ready...";
-            PlayerPrefs.SetInt("PoliceCruiserDownload", 1);
             var request = AssetBundle.LoadFromFileAsync(filePath);
             assetbundleLoading1 = request;
             assetBundle = request.assetBundle;
-            sceneNames.AddRange(assetBundle.GetAllScenePaths());
+            if (assetBundle != null)
+            {
+                PlayerPrefs.SetInt("PoliceCruiserDownload", 1);
+                sceneNames.AddRange(assetBundle.GetAllScenePaths());
+            }
             StopDownload();
             firstTime = true;
         }
@@ -161,6 +164,12 @@ public class DLCButton1 : MonoBehaviour
             yield return assetSceneRequest;
           
             assetBundle = assetSceneRequest.assetBundle;
+            if (assetBundle == null)
+            {
+                PlayerPrefs.SetInt("PoliceCruiserDownload", 0);
+                StopDownload();
+                yield break;
+            }
             sceneNames.AddRange(assetBundle.GetAllScenePaths());
         }
         LoadingText.enabled = false;
@@ -246,6 +255,10 @@ public class DLCButton1 : MonoBehaviour
             client.DownloadFileCompleted += (sender, e) =>
             {
                 client.Dispose();
+                if (e.Error != null || e.Cancelled)
+                {
+                    File.Delete(filePath);
+                }
                 checkIsFileDownloaded = true;
                 checkIsDownloading = false;
             };

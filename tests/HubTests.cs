@@ -2,8 +2,8 @@ using System.Net;
 
 public class HubTests
 {
-	/// <summary>Serves the bundle file on 127.0.0.1 in small, slow chunks, so the download takes a while.</summary>
-	static (HttpListener, string) Serve ()
+	/// <summary>Serves the bundle file on 127.0.0.1 in small, slow chunks, so the download takes a while; or drops the connection halfway.</summary>
+	static (HttpListener, string) Serve (bool dropHalfway = false)
 	{
 		var bundle = System.Text.Encoding.UTF8.GetBytes ("Assets/Scenes/PCT_GamePlay.unity\n" + new string ('\n', 40000));
 		for (int port = 18100; ; port++) {
@@ -16,6 +16,7 @@ public class HubTests
 					context.Response.ContentLength64 = bundle.Length;
 					if (context.Request.HttpMethod == "GET")
 						for (int i = 0; i < bundle.Length; i += 4000) {
+							if (dropHalfway && i >= bundle.Length / 2) { context.Response.Abort (); break; }
 							await context.Response.OutputStream.WriteAsync (bundle.AsMemory (i, Math.Min (4000, bundle.Length - i)));
 							await Task.Delay (100);
 						}
@@ -43,6 +44,11 @@ public class HubTests
 		Assert.Contains ("Icon [RoundPlay]", after);
 		Assert.Contains ("PoliceCruiserDownload = 1", after);
 		Assert.True (File.Exists (Path.Combine (data, "DLC", "dlc")));
+		(listener, url) = Serve (dropHalfway: true);
+		after = HostRun.LastShow (HostRun.Play ("click DLCButton; wait 1; show; prefs", HostRun.NewDataFolder (), url));
+		listener.Stop ();
+		Assert.Contains ("DLCButton [DLCDownload]", after);
+		Assert.DoesNotContain ("PoliceCruiserDownload", after);
 	}
 
 	[Fact]
