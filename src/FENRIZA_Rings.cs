@@ -14,6 +14,7 @@ public class FENRIZA_Rings : MonoBehaviour
 	{
 		if(other.gameObject.tag == "Player" && once == true)
 		{
+			once = false;
 			GetComponent<AudioSource>().Play ();
 			// The half-second delay lets the pickup sound start before removal.
 			Destroy (gameObject,0.5f);
