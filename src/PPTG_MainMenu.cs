@@ -50,12 +50,12 @@ public class PPTG_MainMenu : MonoBehaviour {
 
 	public void MoreGames(){
 		PlayClickSound();
-		Unity.Lang.Utils.isC4NOP("https://play.google.com/store/apps/dev?id=0000000000000000000");
+		Application.OpenURL("https://play.google.com/store/apps/dev?id=0000000000000000000");
 	}
 
 	public void RateUs(){
 		PlayClickSound();
-		Unity.Lang.Utils.isC4NOP ("https://play.google.com/store/apps/details?id=com.example.catchinggame");
+		Application.OpenURL ("https://play.google.com/store/apps/details?id=com.example.catchinggame");
 	}
 
 	public void QuitGame(){
