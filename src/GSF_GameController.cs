@@ -397,17 +397,17 @@ public class GSF_GameController : MonoBehaviour
 			// Car, bike and ship are checked in that order, and the last one present sets the
 			// target. A bl_MiniMap must exist whenever any of them does.
 			Debug.Log ("Map 1");
-			( FindObjectOfType<bl_MiniMap> () as bl_MiniMap).m_Target = FindObjectOfType<RCC_CarControllerV3> ().gameObject;
+			FindObjectOfType<bl_MiniMap> ().m_Target = FindObjectOfType<RCC_CarControllerV3> ().gameObject;
 		} 
 
 		if (FindObjectOfType<BikeControl> () != null) {
 			Debug.Log ("Map 2");
-			( FindObjectOfType<bl_MiniMap> () as bl_MiniMap).m_Target = FindObjectOfType<BikeControl> ().gameObject;
+			FindObjectOfType<bl_MiniMap> ().m_Target = FindObjectOfType<BikeControl> ().gameObject;
 		} 
 
 		if (FindObjectOfType<FENRIZA_ShipController> () != null) {
 			Debug.Log ("Map 3");
-			( FindObjectOfType<bl_MiniMap> () as bl_MiniMap).m_Target = FindObjectOfType<FENRIZA_ShipController> ().gameObject;
+			FindObjectOfType<bl_MiniMap> ().m_Target = FindObjectOfType<FENRIZA_ShipController> ().gameObject;
 		} 
 	}
 
