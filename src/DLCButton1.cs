@@ -27,13 +27,13 @@ public class DLCButton1 : MonoBehaviour
     private string dlcPath;
     private string filePath;
     public Text LoadingText, Percentage;
-    private int percenTage;
+    private int progressPercentage;
     private double downloadingSpeedValue;
     private double DownloadedValue;
     private float progressSliderValue;
     private bool checkIsFileDownloaded, checkIsDownloading, firstTime;
     public Sprite roundDownloadImg, roundPlayImg;
-    AssetBundleCreateRequest assetbundleLoading1;
+    AssetBundleCreateRequest assetBundleLoading;
 
     private void Start()
     {
@@ -51,7 +51,7 @@ public class DLCButton1 : MonoBehaviour
             assetBundle.Unload(true);
         }
         setFilePath();
-        SetDownloadIamge();
+        SetDownloadImage();
     }
 
     // Update is called once per frame
@@ -73,24 +73,23 @@ public class DLCButton1 : MonoBehaviour
                     internetPanel.SetActive(false);
                 }
                 progressSlider.value = progressSliderValue;
-                Percentage.text = percenTage.ToString() + "%";
+                Percentage.text = progressPercentage.ToString() + "%";
             }
         }
         else
         {
-            if (assetbundleLoading1 != null && assetbundleLoading1.progress < 1)
+            if (assetBundleLoading != null && assetBundleLoading.progress < 1)
             {
                 LoadingText.text = "Loading...";
-                progressSlider.value = assetbundleLoading1.progress;
-                Percentage.text = Convert.ToInt32(assetbundleLoading1.progress * 100) + "%";
+                progressSlider.value = assetBundleLoading.progress;
+                Percentage.text = Convert.ToInt32(assetBundleLoading.progress * 100) + "%";
             }
         }
         if (checkIsFileDownloaded)
         {
             LoadingText.text = "Getting Game Ready...";
-            var request = AssetBundle.LoadFromFileAsync(filePath);
-            assetbundleLoading1 = request;
-            assetBundle = request.assetBundle;
+            assetBundleLoading = AssetBundle.LoadFromFileAsync(filePath);
+            assetBundle = assetBundleLoading.assetBundle;
             if (assetBundle != null)
             {
                 PlayerPrefs.SetInt("PoliceCruiserDownload", 1);
@@ -159,11 +158,10 @@ public class DLCButton1 : MonoBehaviour
             filePath = dlcPath + Path.GetFileName(filename);
             downloaded = File.Exists(filePath);
 
-            AssetBundleCreateRequest assetSceneRequest = AssetBundle.LoadFromFileAsync(filePath);
-            assetbundleLoading1 = assetSceneRequest;
-            yield return assetSceneRequest;
+            assetBundleLoading = AssetBundle.LoadFromFileAsync(filePath);
+            yield return assetBundleLoading;
           
-            assetBundle = assetSceneRequest.assetBundle;
+            assetBundle = assetBundleLoading.assetBundle;
             if (assetBundle == null)
             {
                 PlayerPrefs.SetInt("PoliceCruiserDownload", 0);
@@ -177,9 +175,9 @@ public class DLCButton1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Set Dwonload image
+    /// Set download image
     /// </summary>
-    private void SetDownloadIamge()
+    private void SetDownloadImage()
     {
          buttonImage = GetComponent<Image>();
          button = GetComponent<Button>();
@@ -248,7 +246,7 @@ public class DLCButton1 : MonoBehaviour
             client.DownloadProgressChanged += (sender, e) =>
             {
                 progressSliderValue = (e.ProgressPercentage) / 100f;
-                percenTage = e.ProgressPercentage;
+                progressPercentage = e.ProgressPercentage;
                 downloadingSpeedValue = System.Math.Round((e.BytesReceived / 1024f / stopwatch.Elapsed.TotalSeconds), 1);
                 DownloadedValue = System.Math.Round((e.BytesReceived / 1024f / 1024f), 1);
             };
@@ -275,6 +273,6 @@ public class DLCButton1 : MonoBehaviour
     {
         loading.SetActive(false);
         checkIsFileDownloaded = false;
-        SetDownloadIamge();
+        SetDownloadImage();
     }
 }
