@@ -175,8 +175,7 @@ public class PCT_GameManager : MonoBehaviour {
 
 		CheckDialog ();
 
-		int check = PlayerPrefs.GetInt ("PCT_FirstTimeLevel1");
-		if (activateLevel == 0 && check == 0) {
+		if (activateLevel == 0 && PlayerPrefs.GetInt ("PCT_FirstTimeLevel1") == 0) {
 			PlayerPrefs.SetInt ("PCT_FirstTimeLevel1", 1);
 			PlayerPrefs.SetInt ("PCT_Donuts", PlayerPrefs.GetInt ("PCT_Donuts") + 3);
 
@@ -374,8 +373,7 @@ public class PCT_GameManager : MonoBehaviour {
 	}
 
 	void ShowCurrentDonuts(){
-		int crntDonut = PlayerPrefs.GetInt ("PCT_Donuts");
-		CurrentDonutsText.text =crntDonut.ToString ();
+		CurrentDonutsText.text = PlayerPrefs.GetInt ("PCT_Donuts").ToString ();
 	}
 
 	public void CheckDialog(){
