@@ -60,7 +60,7 @@ public class PPTG_LevelSelection : MonoBehaviour {
 			GameObject.Find ("objHeader").GetComponent<Text> ().enabled = true;
 		}
 		levelImgComponent.sprite = levelSprites [levelNum];
-		objTextComponent.text = objectivesString [levelNum].ToString ();
+		objTextComponent.text = objectivesString [levelNum];
 		levelTxtComponent.text = "LEVEL : " + (levelNum + 1); 
 		UpdateLevelStatus ();
 	}
@@ -74,7 +74,7 @@ public class PPTG_LevelSelection : MonoBehaviour {
 			GameObject.Find ("objHeader").GetComponent<Text> ().enabled = true;
 		}
 		levelImgComponent.sprite = levelSprites [levelNum];
-		objTextComponent.text = objectivesString [levelNum].ToString ();
+		objTextComponent.text = objectivesString [levelNum];
 		levelTxtComponent.text = "LEVEL : " + (levelNum + 1); 
 		UpdateLevelStatus ();
 	}

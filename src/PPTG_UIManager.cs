@@ -281,7 +281,7 @@ public class PPTG_UIManager : MonoBehaviour {
 
     public void ShowStoryInstructions() {
         storyScreen.SetActive(true);
-        storyCoroutine = StartCoroutine(TextTyper(PPTG_GameManager.instance.levelStats_Ref.storyTxt.ToString(), storyTxtBox));
+        storyCoroutine = StartCoroutine(TextTyper(PPTG_GameManager.instance.levelStats_Ref.storyTxt, storyTxtBox));
     }
 
     public void CloseStoryInstructions() {
@@ -295,7 +295,7 @@ public class PPTG_UIManager : MonoBehaviour {
     public void ShowMissionInstructions() {
         PPTG_GameManager.instance.myMainCanvas.GetComponent<AudioSource>().enabled = true;
         missionInstructionScreen.SetActive(true);
-        missionCoroutine = StartCoroutine(TextTyper(PPTG_GameManager.instance.levelStats_Ref.missionTxt.ToString(), missionTxtBox));
+        missionCoroutine = StartCoroutine(TextTyper(PPTG_GameManager.instance.levelStats_Ref.missionTxt, missionTxtBox));
     }
 
     public void CloseMissionInstructions() {
