@@ -157,13 +157,13 @@ public class GSF_GameController : MonoBehaviour
 	/// Waits, fades in over 1 second, then 2 seconds later replaces CamAnim with both given objects
 	/// before fading out. WaitForSeconds uses scaled time, so this stalls while timeScale is 0.
 	/// </summary>
-	IEnumerator StartObjectAfter(float time, GameObject cam, GameObject canvas){
+	IEnumerator StartObjectAfter(float time, GameObject canvas, GameObject cam){
 		yield return new WaitForSeconds (time);
 		Fader.Instance.FadeIn (1);
 		yield return new WaitForSeconds (2);
 		CamAnim.SetActive (false);
-		cam.SetActive (true);
 		canvas.SetActive (true);
+		cam.SetActive (true);
 		// Levels 9 and 10 use challengeMap and level 11 uses shipMap; every other level keeps
 		// miniMap.
 		if(GameManager.Instance.CurrentLevel == 9 || GameManager.Instance.CurrentLevel == 10){
